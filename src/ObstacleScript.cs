@@ -15,8 +15,8 @@ public class ObstacleScript : MonoBehaviour {
 	void Update () {
 		if (Time.time > nextSpawn)
 		{
-			// Once set the flag never clears, so after the first timeout an obstacle spawns every
-			// frame.
+			// Set at each timeout and cleared by the spawn, so one obstacle comes every spawnRate
+			// seconds.
 			objectSpawned = true;
 			nextSpawn = Time.time+spawnRate;
 		}
@@ -24,6 +24,7 @@ public class ObstacleScript : MonoBehaviour {
 		if (objectSpawned == true && Time.time <= nextSpawn) 
 		{	
 			ObstacleSpawnLower();
+			objectSpawned = false;
 			
 		}
 	}
