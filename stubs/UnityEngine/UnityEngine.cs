@@ -332,12 +332,11 @@ namespace UnityEngine {
 		// Awake, once, for the scripts of an active object in the scene and of its active children.
 		internal static void Awaken (GameObject g) {
 			if (loading || !All().Contains(g)) return;
-			foreach (var b in g.components.OfType<MonoBehaviour>().ToList())
+			foreach (var b in All(new[] { g }).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
 				if (!b.awoken) {
 					b.awoken = true;
 					b.Call("Awake");
 				}
-			foreach (var t in g.transform.children.ToList()) Awaken(t.gameObject);
 		}
 
 		// Copies the object, its children and its components' fields; an array is copied, not what it holds.
