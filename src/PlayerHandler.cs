@@ -33,8 +33,8 @@ public class PlayerHandler : MonoBehaviour {
 	}
 	
 	public void tap(){
-		// Taps are ignored once the player has been deactivated at game over.
-		if(gameObject.activeSelf)
+		// Taps are ignored once the game is over (GameSpeed 0), so game over runs only once.
+		if(gameObject.activeSelf && StageHandler.GameSpeed!=0)
 		if(enableJump){
 			tapped = Time.time;
 		}
