@@ -59,16 +59,16 @@ public class PlayerHandler : MonoBehaviour {
 				ObstacleHandler oh = col.GetComponent<ObstacleHandler>();
 				if(oh.avoidAnimation=="change"){
 					
-					string thingeroo="";
+					string changeAnimation="";
 					// Checked on exit after StageHandler has already flipped obHeight, so height 1
 					// means the player must now go up.
 					if(sHand.obHeight==1){
-						thingeroo="changePlatform_goUp";
+						changeAnimation="changePlatform_goUp";
 					}
 					else{
-						thingeroo="changePlatform_goDown";
+						changeAnimation="changePlatform_goDown";
 					}
-					transform.parent.animation.Play(thingeroo);
+					transform.parent.animation.Play(changeAnimation);
 				}
 				else{
 					

@@ -9,8 +9,8 @@ public class SetTexture : MonoBehaviour {
 	void Start () {
 		if(copTexture==null){
 			// One index picks both mesh and texture, so both arrays must be the same length.
-			int int1 = Random.Range(0,texture.Length);
-			transform.GetComponent<SkinnedMeshRenderer>().sharedMesh=mesh[int1];
+			int index = Random.Range(0,texture.Length);
+			transform.GetComponent<SkinnedMeshRenderer>().sharedMesh=mesh[index];
 			Material tempMat=null;
 			foreach(Material childMat in renderer.materials){
 				// Unity names runtime material copies with " (Instance)"; only that body material
@@ -20,7 +20,7 @@ public class SetTexture : MonoBehaviour {
 				}
 			}
 			if(tempMat){
-				tempMat.SetTexture("_MainTex", texture[int1]);
+				tempMat.SetTexture("_MainTex", texture[index]);
 				
 			}
 		}
