@@ -111,7 +111,7 @@ public class StageHandler : MonoBehaviour {
 	public IEnumerator gameover(){
 		// Waits in real time; GameSpeed is 0 here.
 		yield return new WaitForSeconds(1.5f);
-		((BlurEffect)Camera.main.GetComponent<BlurEffect>()).enabled = true;
+		Camera.main.GetComponent<BlurEffect>().enabled = true;
 		gameoverMessage.SetActive(true);
 	}
 	public void restartLevel(){
